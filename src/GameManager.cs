@@ -120,6 +120,9 @@ public class GameManager : MonoBehaviour
 		{
 			DisableAds();
 		}
+
+		SetMap(ActiveMapID);
+		EnterGame();
 	}
 
 	void HandleNotificationOpened(OSNotificationOpenedResult result)

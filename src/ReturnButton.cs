@@ -8,7 +8,7 @@ public class ReturnButton : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-
+        btn.onClick.AddListener(ReturnBtn);
     }
 
     public void ReturnBtn()
