@@ -20,10 +20,7 @@ public class BikeSelectUpdater : MonoBehaviour
 		bool IsUnlocked = SaveDataManager.Instance.PlayerAnalytics.HasPurchasedAnything;
 		foreach(GameObject LockedObject in LockedObjects)
 		{
-			if(LockedObject != null)
-			{
-				LockedObject.SetActive(!IsUnlocked);
-			}
+			LockedObject.SetActive(!IsUnlocked);
 		}
 	}
 }

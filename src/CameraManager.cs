@@ -28,10 +28,6 @@ public class CameraManager : MonoBehaviour
 	void Awake()
 	{
 		Instance = (Instance == null)? this : Instance;
-		if(CameraTransform == null)
-		{
-			CameraTransform = transform;
-		}
 	}
 
 	public void SetCameraMode(CameraMode NewMode)
@@ -42,10 +38,6 @@ public class CameraManager : MonoBehaviour
 	public void SetCameraAngle(int Angle, bool Smooth)
 	{
 		int Count = CameraAngles.Count;
-		if(Count == 0)
-		{
-			return;
-		}
 		CameraAngle = ((Angle % Count) + Count) % Count;
 		if(!Smooth)
 		{
@@ -78,18 +70,12 @@ public class CameraManager : MonoBehaviour
 				FollowTarget(Mathf.Clamp01(FollowSpeed * Time.deltaTime));
 				break;
 			case CameraMode.FirstPerson:
-				if(GameManager.Instance != null && GameManager.Instance.Player != null && GameManager.Instance.Player.CameraTransform != null)
-				{
-					CameraTransform.position = GameManager.Instance.Player.CameraTransform.position;
-					CameraTransform.rotation = GameManager.Instance.Player.CameraTransform.rotation;
-				}
+				CameraTransform.position = GameManager.Instance.Player.CameraTransform.position;
+				CameraTransform.rotation = GameManager.Instance.Player.CameraTransform.rotation;
 				break;
 			case CameraMode.Menu:
-				if(MenuCameraPoint != null)
-				{
-					CameraTransform.position = MenuCameraPoint.position;
-					CameraTransform.rotation = MenuCameraPoint.rotation;
-				}
+				CameraTransform.position = MenuCameraPoint.position;
+				CameraTransform.rotation = MenuCameraPoint.rotation;
 				break;
 		}
 	}
@@ -97,7 +83,7 @@ public class CameraManager : MonoBehaviour
 	// Moves the given fraction of the way to the chase position (1 snaps), looking at the target.
 	private void FollowTarget(float Fraction)
 	{
-		if(Target == null || CameraAngles.Count == 0)
+		if(Target == null)
 		{
 			return;
 		}

@@ -15,10 +15,7 @@ public class FireMissionManager : MonoBehaviour
 
 	public void MissionFailed(string Reason)
 	{
-		if(IngameMessageManager.Instance != null)
-		{
-			IngameMessageManager.Instance.ShowMessage("Mission failed: " + Reason, 5f, 1f, false);
-		}
+		IngameMessageManager.Instance.ShowMessage("Mission failed: " + Reason, 5f, 1f, false);
 		Cleanup();
 	}
 
@@ -30,9 +27,6 @@ public class FireMissionManager : MonoBehaviour
 
 	public void TempHidePrompt()
 	{
-		if(MissionPrompt != null)
-		{
-			MissionPrompt.SetActive(false);
-		}
+		MissionPrompt.SetActive(false);
 	}
 }

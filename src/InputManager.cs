@@ -25,28 +25,21 @@ public class InputManager : MonoBehaviour
 	void Update()
 	{
 		bool IsConnected = false;
-		string[] Names = Input.GetJoystickNames();
-		if(Names != null)
+		foreach(string Name in Input.GetJoystickNames())
 		{
-			foreach(string Name in Names)
-			{
-				IsConnected |= !string.IsNullOrEmpty(Name);
-			}
+			IsConnected |= !string.IsNullOrEmpty(Name);
 		}
 
 		if(IsConnected != IsControllerActive)
 		{
 			IsControllerActive = IsConnected;
-			if(GameManager.Instance != null)
+			if(IsConnected)
 			{
-				if(IsConnected)
-				{
-					GameManager.Instance.SetControllerUIMode();
-				}
-				else
-				{
-					GameManager.Instance.SetTouchUIMode();
-				}
+				GameManager.Instance.SetControllerUIMode();
+			}
+			else
+			{
+				GameManager.Instance.SetTouchUIMode();
 			}
 		}
 	}
@@ -64,7 +57,7 @@ public class InputManager : MonoBehaviour
 
 	private bool IsTilt(MovementType Type)
 	{
-		return Type == MovementType.Both && GameManager.Instance != null && GameManager.Instance.SelectedControlMethod == GameManager.ControlMethods.Tilt;
+		return Type == MovementType.Both && GameManager.Instance.SelectedControlMethod == GameManager.ControlMethods.Tilt;
 	}
 
 	public bool GetBackscreenKey()
@@ -105,8 +98,7 @@ public class InputManager : MonoBehaviour
 		}
 		if(IsTilt(Type))
 		{
-			float Neutral = AccelerometerManager.Instance != null ? AccelerometerManager.Instance.CalibrationAngle.x : 0f;
-			return Mathf.Clamp((Input.acceleration.x - Neutral) * 2f, -1f, 1f);
+			return Mathf.Clamp((Input.acceleration.x - AccelerometerManager.Instance.CalibrationAngle.x) * 2f, -1f, 1f);
 		}
 		return GetTouchAxis("Horizontal_TouchInput");
 	}

@@ -15,17 +15,8 @@ public class MessagePopupManager : MonoBehaviour
 
 	public void ShowMessage(string Title, string Message)
 	{
-		if(TitleLabel != null)
-		{
-			TitleLabel.text = Title;
-		}
-		if(MessageLabel != null)
-		{
-			MessageLabel.text = Message;
-		}
-		if(PopupContainer != null)
-		{
-			PopupContainer.SetActive(true);
-		}
+		TitleLabel.text = Title;
+		MessageLabel.text = Message;
+		PopupContainer.SetActive(true);
 	}
 }

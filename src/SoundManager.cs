@@ -14,24 +14,12 @@ public class SoundManager : MonoBehaviour
 	void Awake()
 	{
 		Instance = (Instance == null)? this : Instance;
-		if(Source == null)
-		{
-			Source = GetComponent<AudioSource>();
-		}
 	}
 
 	public void PlaySound(SoundList Sound, Vector3 Position, float Volume, float Pitch, bool Loop)
 	{
-		if(Source == null)
-		{
-			return;
-		}
 		Source.transform.position = Position;
-		int Index = (int)Sound;
-		if(Index < Clips.Count && Clips[Index] != null)
-		{
-			Source.clip = Clips[Index];
-		}
+		Source.clip = Clips[(int)Sound];
 		Source.volume = Volume;
 		Source.pitch = Pitch;
 		Source.loop = Loop;

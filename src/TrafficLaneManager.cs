@@ -40,23 +40,15 @@ public class TrafficLaneManager : MonoBehaviour
 		ActiveMapID = MapID;
 	}
 
-	// Always adds one car, as the level start loops on TotalAIVehicles; without a lane the car
-	// stands at this object, without a prefab it is only counted.
+	// Each call adds one car, as the level start loops on TotalAIVehicles.
 	public void SpawnRandomTrafficVehicle()
 	{
 		TrafficCar NewCar = new TrafficCar();
-		Transform Lanes = (ActiveMapID >= 0 && ActiveMapID < MapLaneContainers.Count) ? MapLaneContainers[ActiveMapID] : null;
-		if(Lanes != null && Lanes.childCount > 0)
-		{
-			NewCar.Lane = Lanes.GetChild(Random.Range(0, Lanes.childCount));
-			NewCar.Distance = Random.Range(0f, LaneLength);
-		}
-		if(TrafficVehiclePrefab != null)
-		{
-			Transform Origin = NewCar.Lane != null ? NewCar.Lane : transform;
-			NewCar.Car = Instantiate(TrafficVehiclePrefab, Origin.position + Origin.forward * NewCar.Distance, Origin.rotation);
-			NewCar.Car.SetActive(true);
-		}
+		Transform Lanes = MapLaneContainers[ActiveMapID];
+		NewCar.Lane = Lanes.GetChild(Random.Range(0, Lanes.childCount));
+		NewCar.Distance = Random.Range(0f, LaneLength);
+		NewCar.Car = Instantiate(TrafficVehiclePrefab, NewCar.Lane.position + NewCar.Lane.forward * NewCar.Distance, NewCar.Lane.rotation);
+		NewCar.Car.SetActive(true);
 		Cars.Add(NewCar);
 	}
 
@@ -94,7 +86,7 @@ public class TrafficLaneManager : MonoBehaviour
 	{
 		foreach(TrafficCar Traffic in Cars)
 		{
-			if(Traffic.Car == null || Traffic.Lane == null || IsBlocked(Traffic))
+			if(IsBlocked(Traffic))
 			{
 				continue;
 			}

@@ -29,7 +29,7 @@ public class VehicleManager : MonoBehaviour
 
 	void Update()
 	{
-		if(GarageViewBtn.index < 0 || GarageViewBtn.index >= Vehicles.Count || (GameManager.Instance != null && GameManager.Instance.IsPaused))
+		if(GameManager.Instance.IsPaused)
 		{
 			return;
 		}
@@ -136,7 +136,7 @@ public class VehicleManager : MonoBehaviour
 			Vehicle.Siren.SetActive(Type != SirenTypes.None);
 		}
 		// The siren label only changes when told to.
-		if(IngameLabelManager.Instance != null && IngameLabelManager.Instance.SirenLabel != null)
+		if(IngameLabelManager.Instance != null)
 		{
 			IngameLabelManager.Instance.UpdateLabel(IngameLabelManager.LabelType.Siren);
 		}

@@ -15,13 +15,20 @@ public abstract class GameTest : IDisposable
 
 	protected GameTest()
 	{
-		Engine.Reset();
-		PlayerPrefs.DeleteAll();
-		UIMgr.Instance.ClearAllView();
-		GarageViewBtn.index = 0;
-		GoogleIAB.SetTestAnswers(null, false);
 		Console.SetError(Log);
 		Scenes.Register();
+		Engine.Reset();
+		PlayerPrefs.DeleteAll();
+		GoogleIAB.SetTestAnswers(null, false);
+		Restart();
+	}
+
+	// A new start of the game on the menu, the stored preferences kept.
+	protected static void Restart()
+	{
+		Engine.Reset();
+		UIMgr.Instance.ClearAllView();
+		GarageViewBtn.index = 0;
 		SceneManager.LoadScene(0);
 		Engine.Frame();
 	}
@@ -37,7 +44,21 @@ public abstract class GameTest : IDisposable
 		Run("click Play_Btn", "wait 4");
 	}
 
+	// Settings and analytics as an earlier session saved them.
+	protected static void Saved(SettingsStore settings, AnalyticsStore analytics)
+	{
+		SaveDataManager store = new SaveDataManager();
+		PlayerPrefs.SetString("SavedData_Settings", store.EncryptData(settings));
+		PlayerPrefs.SetString("SavedData_Analytics", store.EncryptData(analytics));
+	}
+
 	protected static T Find<T>(string name) => GameObject.Find(name).GetComponent<T>();
+
+	protected static bool Shown(string name) => GameObject.Find(name) != null;
+
+	protected static string Label(string name) => Find<UILabel>(name).text;
+
+	protected int Count(string text) => Log.ToString().Split(text).Length - 1;
 
 	public void Dispose() => Console.SetError(StandardError);
 }
