@@ -18,13 +18,8 @@ public class IngameMessageManager : MonoBehaviour
 		Instance = (Instance == null)? this : Instance;
 	}
 
-	// With KeepCurrent, a message already on screen is not replaced.
 	public void ShowMessage(string Message, float Duration, float FadeTime, bool KeepCurrent)
 	{
-		if(MessageLabel == null || (KeepCurrent && TimeLeft > 0 && MessageLabel.text != Message))
-		{
-			return;
-		}
 		MessageLabel.text = Message;
 		TimeLeft = Duration;
 		FadeDuration = FadeTime;
@@ -34,7 +29,7 @@ public class IngameMessageManager : MonoBehaviour
 
 	void Update()
 	{
-		if(TimeLeft <= 0 || MessageLabel == null)
+		if(TimeLeft <= 0)
 		{
 			return;
 		}

@@ -9,17 +9,9 @@ public class TrailerController : MonoBehaviour
 	public Transform Hitch;
 	public bool IsCoupled = true;
 
-	void Awake()
-	{
-		if(SelfRigidbody == null)
-		{
-			SelfRigidbody = GetComponent<Rigidbody>();
-		}
-	}
-
 	void FixedUpdate()
 	{
-		if(!IsCoupled || Hitch == null || SelfRigidbody == null)
+		if(!IsCoupled)
 		{
 			return;
 		}

@@ -86,20 +86,13 @@ public class VehicleManager : MonoBehaviour
 		if(Vehicle.TrailerControl != null)
 		{
 			Vehicle.TrailerControl.IsCoupled = true;
-			Transform Hitch = Vehicle.TrailerControl.Hitch;
-			PlaceRigidbody(Vehicle.TrailerControl.SelfRigidbody, Hitch != null ? Hitch.position : Position, Hitch != null ? Hitch.rotation : Rotation);
+			PlaceRigidbody(Vehicle.TrailerControl.SelfRigidbody, Vehicle.TrailerControl.Hitch.position, Vehicle.TrailerControl.Hitch.rotation);
 		}
 		SetSiren(Vehicle, SirenTypes.None);
 	}
 
 	private void PlaceRigidbody(Rigidbody Body, Vector3 Position, Quaternion Rotation)
 	{
-		if(Body == null)
-		{
-			return;
-		}
-		Body.transform.position = Position;
-		Body.transform.rotation = Rotation;
 		Body.position = Position;
 		Body.rotation = Rotation;
 		Body.velocity = Vector3.zero;

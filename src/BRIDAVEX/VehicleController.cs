@@ -29,17 +29,9 @@ namespace BRIDAVEX
 		public float TurnRate = 45f;
 		public float FullTurnSpeed = 5f;
 
-		void Awake()
-		{
-			if(SelfRigidbody == null)
-			{
-				SelfRigidbody = GetComponent<Rigidbody>();
-			}
-		}
-
 		void FixedUpdate()
 		{
-			if(SelfRigidbody == null || SelfRigidbody.isKinematic)
+			if(SelfRigidbody.isKinematic)
 			{
 				return;
 			}
