@@ -10,10 +10,21 @@ using UnityEngine.UI;
 
 public static class Commands
 {
-	// Runs one command line and returns what it prints.
+	// Runs one command line and returns what it prints; a line it can't run prints why.
 	public static string Run(string line)
 	{
-		string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		try
+		{
+			return Execute(line.Split(' ', StringSplitOptions.RemoveEmptyEntries));
+		}
+		catch (Exception e) when (e is FormatException || e is ArgumentException || e is InvalidCastException || e is IndexOutOfRangeException)
+		{
+			return "Can't run \"" + line.Trim() + "\": " + (e is IndexOutOfRangeException ? "an argument is missing" : e.Message) + "\n";
+		}
+	}
+
+	static string Execute(string[] words)
+	{
 		if (words.Length == 0)
 			return "";
 		GameObject target = words.Length > 1 ? GameObject.Find(words[1]) : null;
@@ -38,6 +49,13 @@ public static class Commands
 			case "controller":
 				Input.SetController(words[1] == "on");
 				break;
+			case "stick":
+				Input.SetAxis("Horizontal", Number(words[1]));
+				Input.SetAxis("Vertical", Number(words[2]));
+				break;
+			case "focus":
+				Engine.Focus(words[1] == "on");
+				break;
 			case "tilt":
 				Input.acceleration = new Vector3(Number(words[1]), Number(words[2]), Number(words[3]));
 				break;
@@ -46,7 +64,8 @@ public static class Commands
 				return "";
 			case "show":
 				StringBuilder text = new StringBuilder();
-				foreach (GameObject root in words.Length > 1 ? new[] { target }.Where(o => o != null) : Engine.Roots.Where(o => o.activeInHierarchy))
+				string name = string.Join(' ', words.Skip(1));
+				foreach (GameObject root in words.Length > 1 ? new[] { GameObject.Find(name) }.Where(o => o != null) : Engine.Roots.Where(o => o.activeInHierarchy))
 					Show(root.transform, 0, text);
 				return text.ToString();
 			default:
@@ -85,6 +104,11 @@ public static class Commands
 			string[] xy = word.Split(',');
 			return new Vector2(Number(xy[0]), Number(xy[1]));
 		}
+		if (type == typeof(Vector3))
+		{
+			string[] xyz = word.Split(',');
+			return new Vector3(Number(xyz[0]), Number(xyz[1]), Number(xyz[2]));
+		}
 		return System.Convert.ChangeType(word, type, CultureInfo.InvariantCulture);
 	}
 
@@ -97,6 +121,12 @@ public static class Commands
 			text.Append(" \"").Append(label).Append('"');
 		if (go.GetComponent<Slider>() is Slider slider)
 			text.Append(" value ").Append(slider.value.ToString("F2", CultureInfo.InvariantCulture));
+		if (go.GetComponent<ParticleSystem>() is ParticleSystem particles && particles.emission.rateOverTime.constant > 0)
+			text.Append(" emitting ").Append(Mathf.RoundToInt(particles.emission.rateOverTime.constant));
+		if (go.GetComponent<AudioSource>()?.isPlaying == true)
+			text.Append(" playing");
+		if (go.GetComponent<UITweener>()?.enabled == true)
+			text.Append(" flashing");
 		text.Append('\n');
 		for (int i = 0; i < node.childCount; i++)
 		{

@@ -11,7 +11,7 @@ public static class Program
 		Scenes.Register();
 		SceneManager.LoadScene(0);
 		Engine.Frame();
-		Console.WriteLine("Menu loaded. Commands: click, send, key, controller, tilt, wait, show.");
+		Console.WriteLine("Menu loaded. Commands: click, send, key, controller, stick, tilt, focus, wait, show.");
 		string line;
 		while ((line = Console.ReadLine()) != null)
 			Console.Write(Commands.Run(line));

@@ -160,6 +160,9 @@ public static class Scenes
 		game.TiltControlsContainer = Make("TiltControls", touch, false);
 		foreach (PlayerMovementButtonHandler.Type type in System.Enum.GetValues<PlayerMovementButtonHandler.Type>())
 			Make<PlayerMovementButtonHandler>(type + "_Btn", game.ButtonControlsContainer.transform).ButtonType = type;
+		// The tilt UI's pedals; tilt steers.
+		foreach (PlayerMovementButtonHandler.Type type in new[] { PlayerMovementButtonHandler.Type.MoveForward, PlayerMovementButtonHandler.Type.MoveBackward })
+			Make<PlayerMovementButtonHandler>(type + "_Btn", game.TiltControlsContainer.transform).ButtonType = type;
 		Make<Joystick_NGUI>("Joystick", game.ButtonControlsContainer.transform);
 		game.RightHandedObjects.Add(Make("RightHandedLayout", ingame));
 		game.LeftHandedObjects.Add(Make("LeftHandedLayout", ingame, false));

@@ -86,8 +86,8 @@ public class InputManager : MonoBehaviour
 		{
 			return Input.GetAxis("Vertical");
 		}
-		// The tilt UI has its own pedals.
-		return GetTouchAxis(IsTilt(Type) ? "Acceleration" : "Vertical_TouchInput");
+		// The tilt UI has its own pedals, on the same axis; tilt only steers.
+		return GetTouchAxis("Vertical_TouchInput");
 	}
 
 	public float GetHorizontalTurn(MovementType Type)

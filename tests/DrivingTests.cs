@@ -48,13 +48,10 @@ public class DrivingTests : GameTest
 				Run("send MoveForward_Btn OnPress true", "send MoveRight_Btn OnPress true");
 				break;
 			case "controller":
-				Input.SetAxis("Vertical", 1);
-				Input.SetAxis("Horizontal", 1);
-				Run("controller on");
+				Run("controller on", "stick 1 1");
 				break;
 			case "tilt":
-				InputManager.Instance.SetAxis("Acceleration", 1);
-				Run("send GameManager SetControlMethod Tilt", "tilt 0.5 0 -1");
+				Run("send GameManager SetControlMethod Tilt", "tilt 0.5 0 -1", "send MoveForward_Btn OnPress true");
 				break;
 		}
 		Run("wait 3");
