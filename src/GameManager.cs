@@ -598,10 +598,12 @@ public class GameManager : MonoBehaviour
 			Vector3 CarVeloc = Vehicle.CarScript.SelfRigidbody.velocity;
 			Vector3 CarAngularVeloc = Vehicle.CarScript.SelfRigidbody.angularVelocity;
 
-			Vector3 TrailerVeloc = Vehicle.TrailerControl.SelfRigidbody.velocity;
-			Vector3 TrailerAngularVeloc = Vehicle.TrailerControl.SelfRigidbody.angularVelocity;
+			bool HasTrailer = Vehicle.TrailerControl != null;
+			Vector3 TrailerVeloc = HasTrailer ? Vehicle.TrailerControl.SelfRigidbody.velocity : Vector3.zero;
+			Vector3 TrailerAngularVeloc = HasTrailer ? Vehicle.TrailerControl.SelfRigidbody.angularVelocity : Vector3.zero;
 			Vehicle.CarScript.SelfRigidbody.isKinematic = true;
-			Vehicle.TrailerControl.SelfRigidbody.isKinematic = true;
+			if(HasTrailer)
+				Vehicle.TrailerControl.SelfRigidbody.isKinematic = true;
 
 			Vector3 Destination = Vehicle.CarScript.transform.position + MovementAmount;
 
@@ -616,10 +618,13 @@ public class GameManager : MonoBehaviour
 			Vehicle.CarScript.SelfRigidbody.isKinematic = false;
 			Vehicle.CarScript.SelfRigidbody.velocity = CarVeloc;
 			Vehicle.CarScript.SelfRigidbody.angularVelocity = CarAngularVeloc;
-			Vehicle.TrailerControl.SelfRigidbody.position = Vehicle.TrailerControl.SelfRigidbody.position + MovementAmount;
-			Vehicle.TrailerControl.SelfRigidbody.isKinematic = false;
-			Vehicle.TrailerControl.SelfRigidbody.velocity = TrailerVeloc;
-			Vehicle.TrailerControl.SelfRigidbody.angularVelocity = TrailerAngularVeloc;
+			if(HasTrailer)
+			{
+				Vehicle.TrailerControl.SelfRigidbody.position = Vehicle.TrailerControl.SelfRigidbody.position + MovementAmount;
+				Vehicle.TrailerControl.SelfRigidbody.isKinematic = false;
+				Vehicle.TrailerControl.SelfRigidbody.velocity = TrailerVeloc;
+				Vehicle.TrailerControl.SelfRigidbody.angularVelocity = TrailerAngularVeloc;
+			}
 
 		}
 		CameraManager.Instance.SeamlessTeleport(MovementAmount);

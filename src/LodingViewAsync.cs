@@ -67,6 +67,7 @@ public class LodingViewAsync : MonoBehaviour
                     UpdateSliderValue(currentProgress);
                     yield return null;
                 }
+                yield return null; // Waits a frame for the real progress to move on.
             }
 
             // The loading view is closed before the switch, and each later pass waits one frame

@@ -238,7 +238,7 @@ public class SaveDataManager : MonoBehaviour {
                 catch (FormatException e)
                 {
                     Debug.Log("Load data serialization failed! Reason: " + e.Message); ;
-                    throw;
+                    return DefaultReturnVal;
                 }
 
                 return (formatter.Deserialize(serializationStream: memStr));
@@ -246,7 +246,7 @@ public class SaveDataManager : MonoBehaviour {
             catch (SerializationException e)
             {
                 Debug.Log("Load data serialization failed! Reason: " + e.Message);
-                throw;
+                return DefaultReturnVal;
             }
         }
         else

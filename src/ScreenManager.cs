@@ -54,8 +54,9 @@ public class ScreenManager : MonoBehaviour {
             this.ScreenObj[(int)RequestedScreen].SetActive(false);
 
             //History
-            this.ActiveScreens.RemoveAt(this.ActiveScreens.Count- 1);      
-            LogScreen(ActiveScreens[this.ActiveScreens.Count - 1]);
+            this.ActiveScreens.Remove(RequestedScreen);
+            if (this.ActiveScreens.Count > 0)
+                LogScreen(ActiveScreens[this.ActiveScreens.Count - 1]);
         }
     }
 
@@ -99,7 +100,7 @@ public class ScreenManager : MonoBehaviour {
 
     public bool IsScreenTopmost(ScreenType RequestedScreen)
     {
-        return RequestedScreen == ActiveScreens[ActiveScreens.Count - 1];
+        return ActiveScreens.Count > 0 && RequestedScreen == ActiveScreens[ActiveScreens.Count - 1];
     }
 
 

@@ -118,6 +118,10 @@ public class DrivingTests : GameTest
 		Assert.Equal(new Vector3(50, 0, 0), truck.position);
 		Assert.Equal(new Vector3(50, 0, -6), GameObject.Find("Trailer0").transform.position);
 		Assert.Equal(view + new Vector3(50, 0, 0), camera.position);
+		VehicleManager.Instance.GetActiveVehicle().TrailerControl = null;
+		GameManager.Instance.SeamlessTeleport(new Vector3(50, 0, 0));
+		Assert.Equal(new Vector3(100, 0, 0), truck.position);
+		Assert.False(truck.GetComponent<Rigidbody>().isKinematic);
 
 		truck.rotation = Quaternion.Euler(0, 90, 180);
 		Run("send GameManager CarDestroyed");

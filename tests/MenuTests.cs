@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -60,7 +61,7 @@ public class MenuTests : GameTest
 	public void LoadingFillsTheSliderThenClosesAndActivatesTheGameScene()
 	{
 		Garage(0);
-		Run("click Play_Btn");
+		Assert.True(Task.Run(() => Run("click Play_Btn")).Wait(5000), "The loading view keeps the frame from ending");
 		Slider slider = Find<Slider>("Slider");
 		Assert.InRange(slider.value, 0f, 0.1f);
 

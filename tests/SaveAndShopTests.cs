@@ -86,11 +86,13 @@ public class SaveAndShopTests : GameTest
 	[Fact]
 	public void ACorruptSaveIsReportedAndTheGameStartsWithTheDefaults()
 	{
+		Saved(new SettingsStore(true, true, GameManager.ControlMethods.Tilt), new AnalyticsStore { HasPurchasedAnything = true });
 		PlayerPrefs.SetString("SavedData_Settings", "not saved data");
 		EnterGame();
 
 		Assert.Contains("Load data serialization failed!", Log.ToString());
-		Assert.Throws<FormatException>(() => Store.DecryptString("not saved data", null));
+		Assert.True(Store.PlayerAnalytics.HasPurchasedAnything);
+		Assert.Equal(GameManager.ControlMethods.Joystick, Store.PlayerSettings.ControlMethod);
 		Assert.True(GameManager.Instance.IsInVehicleMode);
 		Assert.True(Shown("ButtonControls"));
 		Assert.True(Shown("RightHandedLayout"));

@@ -98,6 +98,12 @@ public class ScreenTests : GameTest
 		Run("send ScreenManager SetScreen Ingame");
 		Assert.True(Screens.IsIngame());
 		Assert.False(Screens.IsScreenActive(OutOfFuel));
+
+		Run("send ScreenManager SetScreen Pause false", "send ScreenManager HideScreen Ingame");
+		Assert.True(Screens.IsScreenTopmost(Pause));
+		Assert.False(Screens.IsIngame());
+		Assert.Equal("", Run("send ScreenManager HideScreen Pause", "wait 0.1"));
+		Assert.False(Screens.IsScreenTopmost(Pause));
 	}
 
 	[Fact]
