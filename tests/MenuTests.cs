@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Threading.Tasks;
 using UnityEngine;
@@ -58,10 +59,10 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void LoadingFillsTheSliderThenClosesAndActivatesTheGameScene()
+	public async Task LoadingFillsTheSliderThenClosesAndActivatesTheGameScene()
 	{
 		Garage(0);
-		Assert.True(Task.Run(() => Run("click Play_Btn")).Wait(5000), "The loading view keeps the frame from ending");
+		await Task.Run(() => Run("click Play_Btn")).WaitAsync(TimeSpan.FromSeconds(5));
 		Slider slider = Find<Slider>("Slider");
 		Assert.InRange(slider.value, 0f, 0.1f);
 
