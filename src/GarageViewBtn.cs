@@ -16,7 +16,7 @@ public class GarageViewBtn : MonoBehaviour
     private Text waterText;
     private Text mileageText;
     private Text lockText;
-    public float male;
+    public float mileage;
     private GameObject car;
 
     public GameObject NoLockCar;
@@ -33,12 +33,12 @@ public class GarageViewBtn : MonoBehaviour
         play_Btn = GameObject.Find("Play_Btn").GetComponent<Button>();
         // Read once here with a default of 0 when the key is missing. It is not re-read while this
         // view stays alive.
-        male = PlayerPrefs.GetFloat("DriveDistance",0);
+        mileage = PlayerPrefs.GetFloat("DriveDistance",0);
         play_Btn.onClick.AddListener(OnClickPlayBtn);
         R_Btn.onClick.AddListener(RBtn);
         L_Btn.onClick.AddListener(LBtn);
 
-        mileageText.text = "里程                       " + male.ToString("F2") + "  mi";
+        mileageText.text = "里程                       " + mileage.ToString("F2") + "  mi";
     }
 
 
@@ -76,7 +76,7 @@ public class GarageViewBtn : MonoBehaviour
 
     /// <summary>
     /// Stats are hard-coded for indices 0 to 3. Any other index leaves the labels as they were.
-    /// Each locked vehicle first gets the locked text, which is then overwritten once male reaches
+    /// Each locked vehicle first gets the locked text, which is then overwritten once mileage reaches
     /// its threshold (30, 100, 200).
     /// </summary>
     public void Information()
@@ -85,7 +85,7 @@ public class GarageViewBtn : MonoBehaviour
         {
             speedText.text = "最高时速                      90M";
             waterText.text = "蓄水量                       1875L";
-            mileageText.text = "里程                       " + male.ToString("F2") + "  mi";
+            mileageText.text = "里程                       " + mileage.ToString("F2") + "  mi";
             lockText.text = "已解锁";
             lockText.color = new Color(241/255f,174/255f,42/255f);
         }
@@ -93,14 +93,14 @@ public class GarageViewBtn : MonoBehaviour
         {
             speedText.text = "最高时速                     100M";
             waterText.text = "蓄水量                       2100L";
-            mileageText.text = "里程                       " + male.ToString("F2") + "  mi";
+            mileageText.text = "里程                       " + mileage.ToString("F2") + "  mi";
             lockText.text = "未解锁,完成100KM里程解锁";
             lockText.color = Color.red;
-            if(male >= 30f)
+            if(mileage >= 30f)
             {
                 speedText.text = "最高时速                     100M";
                 waterText.text = "蓄水量                       2100L";
-                mileageText.text = "里程                       " + male.ToString("F2") + "  mi";
+                mileageText.text = "里程                       " + mileage.ToString("F2") + "  mi";
                 lockText.text = "已解锁";
                 lockText.color = new Color(241 / 255f, 174 / 255f, 42 / 255f);
             }
@@ -109,14 +109,14 @@ public class GarageViewBtn : MonoBehaviour
         {
             speedText.text = "最高时速                      90M";
             waterText.text = "蓄水量                       3000L";
-            mileageText.text = "里程                       " + male.ToString("F2") + "  mi";
+            mileageText.text = "里程                       " + mileage.ToString("F2") + "  mi";
             lockText.text = "未解锁,完成200KM里程解锁";
             lockText.color = Color.red;
-            if (male >= 100f)
+            if (mileage >= 100f)
             {
                 speedText.text = "最高时速                     90M";
                 waterText.text = "蓄水量                       3000L";
-                mileageText.text = "里程                       " + male.ToString("F2") + "  mi";
+                mileageText.text = "里程                       " + mileage.ToString("F2") + "  mi";
                 lockText.text = "已解锁";
                 lockText.color = new Color(241 / 255f, 174 / 255f, 42 / 255f);
             }
@@ -125,14 +125,14 @@ public class GarageViewBtn : MonoBehaviour
         {
             speedText.text = "最高时速                      80M";
             waterText.text = "蓄水量                       2400L";
-            mileageText.text = "里程                       " + male.ToString("F2") + "  mi";
+            mileageText.text = "里程                       " + mileage.ToString("F2") + "  mi";
             lockText.text = "未解锁,完成300KM里程解锁";
             lockText.color = Color.red;
-            if (male >= 200f)
+            if (mileage >= 200f)
             {
                 speedText.text = "最高时速                     80M";
                 waterText.text = "蓄水量                       2400L";
-                mileageText.text = "里程                       " + male.ToString("F2") + "  mi";
+                mileageText.text = "里程                       " + mileage.ToString("F2") + "  mi";
                 lockText.text = "已解锁";
                 lockText.color = new Color(241 / 255f, 174 / 255f, 42 / 255f);
             }
@@ -155,37 +155,37 @@ public class GarageViewBtn : MonoBehaviour
             GameObject.Find("LoadingView").GetComponent<LodingViewAsync>().CallsAsync();
         }
 
-        if (index == 1 && male >= 30f)
+        if (index == 1 && mileage >= 30f)
         {
             Show();
             Singleton<UIMgr>.Instance.OpenView(UIMgr.ViewType.LoadingView);
             GameObject.Find("LoadingView").GetComponent<LodingViewAsync>().CallsAsync();
         }
-        else if (index == 1 && male <= 30f)
+        else if (index == 1 && mileage <= 30f)
         {
             Show();
             NoLockCar.SetActive(true);
         }
 
 
-        if (index == 2 && male >= 100f)
+        if (index == 2 && mileage >= 100f)
         {
             Show();
             Singleton<UIMgr>.Instance.OpenView(UIMgr.ViewType.LoadingView);
             GameObject.Find("LoadingView").GetComponent<LodingViewAsync>().CallsAsync();
         }
-        else if (index == 2 && male <= 100f)
+        else if (index == 2 && mileage <= 100f)
         {
             Show();
             NoLockCar.SetActive(true);
         }
-        if (index == 3 && male >= 200f)
+        if (index == 3 && mileage >= 200f)
         {
             Show();
             Singleton<UIMgr>.Instance.OpenView(UIMgr.ViewType.LoadingView);
             GameObject.Find("LoadingView").GetComponent<LodingViewAsync>().CallsAsync();
         }
-        else if (index == 3 && male <= 200f)
+        else if (index == 3 && mileage <= 200f)
         {
             Show();
             NoLockCar.SetActive(true);

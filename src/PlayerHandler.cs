@@ -224,9 +224,9 @@ public class PlayerHandler : MonoBehaviour
 
         if (Physics.Linecast(WallStartPos, WallEndPos, out WallHitPoint, ObstacleLayers))
         {
-            Vector3 NearestPositiion = WallHitPoint.point + (WallHitPoint.normal * 1f);
-            WantedPosition.x = NearestPositiion.x;
-            WantedPosition.z = NearestPositiion.z;
+            Vector3 NearestPosition = WallHitPoint.point + (WallHitPoint.normal * 1f);
+            WantedPosition.x = NearestPosition.x;
+            WantedPosition.z = NearestPosition.z;
         }
 
         LastYPos = WantedPosition.y;

@@ -12,11 +12,11 @@ public class SunAndMoon : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        SawySun();
+        SwaySun();
     }
 
     //太阳月亮旋转
-    public void SawySun()
+    public void SwaySun()
     {
         //计时器 计时每次秒数
         timer += Time.deltaTime;

@@ -6,7 +6,7 @@ public class TimeGame : MonoBehaviour
     public float time;
     public GameObject Puse;
     public GameObject RemoveGame;
-    public float i;
+    public float currentTime;
 
     void Start()
     {
@@ -17,7 +17,7 @@ public class TimeGame : MonoBehaviour
     void FixedUpdate()
     {
         
-        i = Time.time;
+        currentTime = Time.time;
 
         // Time.time is scaled game time, so paused periods never count toward thirty seconds.
         if (Time.time - time >= 30)

@@ -39,8 +39,8 @@ public class UIMgr:Singleton<UIMgr>
             return allView[viewType];
         }
         // 字典内没有当前界面，加载并实例化新对象，保存到字典内
-        GameObject meb = Resources.Load<GameObject>(uiPath);
-        GameObject endObj=GameObject.Instantiate(meb);
+        GameObject prefab = Resources.Load<GameObject>(uiPath);
+        GameObject endObj=GameObject.Instantiate(prefab);
         // A scene object named ParentCanvas must exist and be active.
         endObj.transform.SetParent(GameObject.Find("ParentCanvas").transform);
         // Anchors from 0 to 1 with zero offsets stretch the view to fill the canvas.
@@ -51,7 +51,7 @@ public class UIMgr:Singleton<UIMgr>
         endObj.transform.localPosition = Vector3.zero;
         endObj.transform.localScale = Vector3.one;
         // This drops the "(Clone)" suffix that Instantiate adds.
-        endObj.name=meb.name;
+        endObj.name=prefab.name;
         allView.Add(viewType, endObj);
         return endObj;
     }
