@@ -384,19 +384,15 @@ public class GameManager : MonoBehaviour
 			switch(ActiveMapID)
 			{
 				case 0:
-					int SpawnCounter = 0;
 					while(TrafficLaneManager.Instance.TotalAIVehicles < 150)
 					{
 						TrafficLaneManager.Instance.SpawnRandomTrafficVehicle();
-						SpawnCounter++;
 					}
 				break;
 				case 1:
-					int SpawnCounter2 = 0;
 					while(TrafficLaneManager.Instance.TotalAIVehicles < 100)
 					{
 						TrafficLaneManager.Instance.SpawnRandomTrafficVehicle();
-						SpawnCounter2++;
 					}
 				break;
 			}

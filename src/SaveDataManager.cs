@@ -174,7 +174,7 @@ public class SaveDataManager : MonoBehaviour {
             }
             catch (FormatException e)
             {
-                Debug.Log("Current inventory is corrupted! It was not possible to convert the inventory to Base64 format! " + e.Message);;
+                Debug.Log("Current inventory is corrupted! It was not possible to convert the inventory to Base64 format! " + e.Message);
             }
 
             if (!string.IsNullOrEmpty(RawEnc))
@@ -182,7 +182,7 @@ public class SaveDataManager : MonoBehaviour {
                 //Encryption
                 //Figure out if we need to iterate
                 int StepAmount = RawEnc.Length < IterationLimit ? 1 : Mathf.FloorToInt(RawEnc.Length / IterationLimit);
-                int LoopAmount = Mathf.CeilToInt((float)(RawEnc.Length / StepAmount));
+                int LoopAmount = Mathf.CeilToInt(RawEnc.Length / StepAmount);
 
                 //The reason why this process is a bit complex is due to it being easy to "dissect" string encryption when we modify the same amount every time.
                 StringBuilder SBD = new StringBuilder(RawEnc); //Take the string into an editable builder
@@ -212,7 +212,7 @@ public class SaveDataManager : MonoBehaviour {
 
         //Decrypt
         int StepAmount = LoadedRawData.Length < IterationLimit ? 1 : Mathf.FloorToInt(LoadedRawData.Length / IterationLimit);
-        int LoopAmount = Mathf.CeilToInt((float)(LoadedRawData.Length / StepAmount));
+        int LoopAmount = Mathf.CeilToInt(LoadedRawData.Length / StepAmount);
 
         //Same as encryption - turn the raw data into a string builder
         StringBuilder SBD = new StringBuilder(LoadedRawData);
@@ -237,7 +237,7 @@ public class SaveDataManager : MonoBehaviour {
                 }
                 catch (FormatException e)
                 {
-                    Debug.Log("Load data serialization failed! Reason: " + e.Message); ;
+                    Debug.Log("Load data serialization failed! Reason: " + e.Message);
                     return DefaultReturnVal;
                 }
 

@@ -80,9 +80,7 @@ public class ScreenManager : MonoBehaviour {
     //Checks if the player is on the game screen, thus showing game visuals
     public bool IsIngame()
     {
-        bool IsIngame = IsScreenTopmost(ScreenType.Ingame);
-
-        return IsIngame;
+        return IsScreenTopmost(ScreenType.Ingame);
     }
 
     public bool IsScreenActive(ScreenType RequestedScreen)
